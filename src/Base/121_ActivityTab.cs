@@ -133,12 +133,11 @@ namespace Base
             mSsprite.MakePixelPerfect();
             mUnSsprite.spriteName = str;
             mUnSsprite.MakePixelPerfect();
-            // Icons taller or wider than 125 pixels are scaled by the height ratio so the aspect
-            // ratio is kept. For example, 100x250 becomes 50x125. A wide icon under 125 high gets
-            // a factor above 1 and grows.
+            // Icons taller or wider than 125 pixels are scaled by the ratio of the larger side so
+            // the aspect ratio is kept. For example, 100x250 becomes 50x125 and 300x100 becomes 125x41.
             if (mSsprite.height > 125 || mSsprite.width > 125)
             {
-                float y = (float)125 / (float)(mSsprite.height);
+                float y = (float)125 / (float)(System.Math.Max(mSsprite.height, mSsprite.width));
                 mSsprite.height = (int)((float)(mSsprite.height) * y);
                 mSsprite.width = (int)((float)(mSsprite.width) * y);
                 mUnSsprite.height = (int)((float)mUnSsprite.height * y);
