@@ -8,6 +8,11 @@ using UnityEngine;
 
 static string Items(List<KnapsackItem> items) => string.Join(", ", items.Select(i => i.GetItemType() + " x" + i.num));
 
+using GameServer server = GameServer.Start();
+HeroManager.GetInstance().SetLevel(25);
+ActivityDataManager.instance.BPActEndT = GameManager.GetInstance().GetCurrentTime() + 3 * 86400 + 3661;
+ActivityDataManager.instance.recvBCERRecord.Add(5000);
+
 GameObject bar = new GameObject("activity_tab_bar");
 EventNotificationCenter.GetInstance().AddEventListener("ui_init_complete", () => Console.WriteLine("notice: ui_init_complete"));
 GuidePause.SetReady(bar, false);
@@ -34,3 +39,15 @@ SummerDayChargeConfig config = new SummerDayChargeConfig(JsonUtility.ToObjectFro
     """{"eventId":12,"beginTime":1780000000,"endTime":1780600000,"dailyPrice":6,"totalPayInfo":[30,98],"extraInfo":{"bonus":1},"dailyPayPrice":3,"dayCount":7,"recvRecord":[1,2],"canReceive":1}"""));
 config.SetEcvRecordList(JsonUtility.ToObjectFromJS("""{"recvRecord":[2,3]}"""));
 Console.WriteLine($"summer event {config.GetEventId()}: {config.GetStartTime()}-{config.GetEndTime()}, daily price {config.GetDailyPrice()}, daily pay {config.GetDailyPayPrice()}, days {config.GetDayCount()}, can receive {config.GetCanReceive()}, total pay {config.GetTotalPayInfo()}, extra {config.GetExtraInfo()}, received {string.Join(",", config.GetEcvRecordList())}");
+
+GameObject.Destroy(bar);
+GameObject screen = GameObject.Instantiate(Resources.Load<GameObject>("BattlePowerRankAct"));
+BaseBehavior.GetControllerObj<BattlePowerRankActCtr>(screen);
+EngineHost.RunFrame(1f);
+Console.Write(EngineHost.Print());
+foreach (string name in args)
+{
+    Console.WriteLine("> click " + name + (EngineHost.Click(name) ? "" : ": no such control"));
+    EngineHost.RunFrame(1f);
+    Console.Write(EngineHost.Print());
+}

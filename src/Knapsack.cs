@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class KnapsackItem
@@ -25,5 +26,54 @@ public static class NGUIUtility
         UISprite sprite = target.GetComponent<UISprite>();
         sprite.atlas = Resources.Load<UIAtlas>(atlasName);
         sprite.spriteName = spriteName;
+    }
+}
+
+/// <summary>A reward icon: the item's sprite and its count.</summary>
+public class KnapsackItemController
+{
+    UISprite mIcon;
+    UILabel mNum;
+
+    public KnapsackItemController(LSharpBehavior behavior)
+    {
+        mIcon = behavior.GetSprite("icon");
+        mNum = behavior.GetLabel("num");
+    }
+
+    public static KnapsackItemController Create(GameObject prefab, GameObject parent, KnapsackItem item)
+    {
+        GameObject go = NGUITools.AddChild(parent, prefab);
+        go.SetActive(true);
+        KnapsackItemController ctr = BaseBehavior.GetControllerObj<KnapsackItemController>(go);
+        ctr.Refresh(item);
+        return ctr;
+    }
+
+    public void Refresh(KnapsackItem item)
+    {
+        mIcon.spriteName = item.GetItemType().ToString();
+        mNum.text = item.num.ToString();
+    }
+}
+
+public class RewardManager : Singleton<RewardManager>
+{
+    /// <summary>The player's stock: item type to count.</summary>
+    public readonly Dictionary<int, long> items = new Dictionary<int, long>();
+
+    /// <summary>Adds the granted items of a server answer ("rewards") to the stock, and tells of them when asked.</summary>
+    public void ProcessCurrency(JsonValue json, bool show)
+    {
+        JsonValue rewards = json.Get("rewards");
+        for (int i = 0; i < rewards.GetLength(); i++)
+        {
+            int type = rewards.Get(i).Get("type").GetInt();
+            items[type] = items.GetValueOrDefault(type) + rewards.Get(i).Get("num").GetInt();
+            if (show)
+            {
+                Debug.Log("granted " + type + " x" + rewards.Get(i).Get("num").GetInt() + ", now " + items[type]);
+            }
+        }
     }
 }

@@ -36,4 +36,17 @@ namespace Base
             return rewardStates.Contains(REWARD_CAN_RECEIVE);
         }
     }
+
+    /// <summary>Data that the activity list fills from the server.</summary>
+    public class ActivityDataManager
+    {
+        public static readonly ActivityDataManager instance = new ActivityDataManager();
+
+        /// <summary>Battle-power milestone targets already received.</summary>
+        public List<int> recvBCERRecord = new List<int>();
+        /// <summary>The player's battle power.</summary>
+        public int BPActValue;
+        /// <summary>The battle-power event's end, in Unix seconds.</summary>
+        public long BPActEndT;
+    }
 }

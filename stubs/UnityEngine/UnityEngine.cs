@@ -13,7 +13,10 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
-        static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
+        // A component goes with its object.
+        bool Destroyed => destroyed || (this is Component c && c.gameObject.destroyed);
+
+        static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.Destroyed;
         public static implicit operator bool(Object o) => Alive(o);
         // A destroyed object compares equal to null, as in Unity.
         public static bool operator ==(Object a, Object b) => Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true;
@@ -183,8 +186,9 @@ namespace UnityEngine
         public static bool Click(string name)
         {
             GameObject go = Scene().FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<UIEventListener>() != null);
-            go?.GetComponent<UIEventListener>().onClick?.Invoke(go);
-            return go != null;
+            if (!go) return false;
+            go.GetComponent<UIEventListener>().onClick?.Invoke(go);
+            return true;
         }
 
         /// <summary>The active objects of the scene, indented, with label texts and sprite names and sizes.</summary>
@@ -201,7 +205,7 @@ namespace UnityEngine
             sb.Append(' ', depth * 2).Append(go.name);
             if (!go.transform.localPosition.Equals(default(Vector3))) sb.Append(" at ").Append(go.transform.localPosition);
             if (go.GetComponent<UILabel>() is UILabel l) sb.Append(" \"").Append(l.text).Append('"');
-            if (go.GetComponent<UISprite>() is UISprite s) sb.Append($" [{s.spriteName} {s.width}x{s.height}]");
+            if (go.GetComponent<UISprite>() is UISprite s) sb.Append(" [" + s.spriteName + (s.width > 0 ? $" {s.width}x{s.height}" : "") + "]");
             sb.AppendLine();
             foreach (Transform child in go.transform.children) Print(child.gameObject, depth + 1, sb);
         }
