@@ -69,10 +69,11 @@ public class RewardManager : Singleton<RewardManager>
         for (int i = 0; i < rewards.GetLength(); i++)
         {
             int type = rewards.Get(i).Get("type").GetInt();
-            items[type] = items.GetValueOrDefault(type) + rewards.Get(i).Get("num").GetInt();
+            int num = rewards.Get(i).Get("num").GetInt();
+            items[type] = items.GetValueOrDefault(type) + num;
             if (show)
             {
-                Debug.Log("granted " + type + " x" + rewards.Get(i).Get("num").GetInt() + ", now " + items[type]);
+                Debug.Log("granted " + type + " x" + num + ", now " + items[type]);
             }
         }
     }

@@ -35,6 +35,7 @@ public class SocketNetCommand
 public class SocketManager : MonoBehaviour
 {
     static SocketManager sInstance;
+    static readonly JsonValue sServer = BJUtility.LoadJsonConfig("Server");
     readonly Queue<Action> mAnswers = new Queue<Action>();
 
     public static SocketManager GetInstance()
@@ -55,8 +56,7 @@ public class SocketManager : MonoBehaviour
         JsonValue answer = null;
         try
         {
-            JsonValue server = BJUtility.LoadJsonConfig("Server");
-            using TcpClient client = new TcpClient(server.Get("host").GetString(), server.Get("port").GetInt());
+            using TcpClient client = new TcpClient(sServer.Get("host").GetString(), sServer.Get("port").GetInt());
             client.ReceiveTimeout = 5000;
             StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true };
             writer.WriteLine(command.request.ToJsonString());

@@ -13,6 +13,7 @@ public sealed class GameServer : IDisposable
 {
     readonly TcpListener mListener;
     readonly JsonObject mState;
+    readonly JsonValue mRewardRows = BJUtility.LoadJsonConfig("GameConfigRewardBattleCombat").Get("root");
     int mBattles;
 
     GameServer(string statePath)
@@ -61,10 +62,9 @@ public sealed class GameServer : IDisposable
                 return new JsonObject { ["code"] = 0, ["battleCombat"] = power, ["ranks"] = mState["ranks"].DeepClone() };
             case CmdID.BattlePowerActGetReward:
                 int score = (int)request["score"];
-                JsonValue rows = BJUtility.LoadJsonConfig("GameConfigRewardBattleCombat").Get("root");
-                for (int i = 0; i < rows.GetLength(); i++)
+                for (int i = 0; i < mRewardRows.GetLength(); i++)
                 {
-                    JsonValue row = rows.Get(i);
+                    JsonValue row = mRewardRows.Get(i);
                     if (row.Get("type").GetInt() == 2 && row.Get("targetStart").GetInt() == score && score <= power && !received.Any(r => (int)r == score))
                     {
                         received.Add(score);
