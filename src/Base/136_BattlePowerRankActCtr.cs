@@ -73,6 +73,7 @@ namespace Base
                     {
                         if (i < items.Length)
                         {
+                            mItemParent.transform.GetChild(i).gameObject.SetActive(true);
                             BaseBehavior.GetControllerObj<KnapsackItemController>(mItemParent.transform.GetChild(i).gameObject).Refresh(items[i]);
                         }
                         else
@@ -245,6 +246,7 @@ namespace Base
                     {
                         if (i < data.rewards.Length)
                         {
+                            mItemParent.transform.GetChild(i).gameObject.SetActive(true);
                             BaseBehavior.GetControllerObj<KnapsackItemController>(mItemParent.transform.GetChild(i).gameObject).Refresh(data.rewards[i]);
                         }
                         else
