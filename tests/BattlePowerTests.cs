@@ -127,7 +127,7 @@ public class BattlePowerTests
         using GameServer server = GameServer.Start();
         Open();
         Click("battle_power_reward_tab");
-        string[] expected = { "activityContentItemBtnDone", "activityContentItemBtnAble", "activityContentItemBtnUnDone", "activityContentItemBtnUnDone" };
+        string[] expected = { "activityContentItemBtnDone", "activityContentItemBtnAble", "activityContentItemBtnAble", "activityContentItemBtnUnDone" };
         for (int i = 0; i < expected.Length; i++)
         {
             Assert.True(Row("BattlePowerObj", i).GetCtrl(expected[i]).activeSelf);
@@ -140,6 +140,9 @@ public class BattlePowerTests
         Assert.False(Row("BattlePowerObj", 1).GetCtrl("activityContentItemBtnAble").activeSelf);
         Assert.Contains(10000, ActivityDataManager.instance.recvBCERRecord);
         Assert.Equal(before + 200, RewardManager.GetInstance().items[2]);
+        Assert.True(Ctrl("notify_icon").activeSelf);
+        Click("activityContentItemBtnAble");
+        Assert.True(Row("BattlePowerObj", 2).GetCtrl("activityContentItemBtnDone").activeSelf);
         Assert.False(Ctrl("notify_icon").activeSelf);
     }
 

@@ -104,15 +104,14 @@ namespace Base
 
         private void RefreshBtn()
         {
-            // Received wins over claimable. A target is claimable only when power is strictly
-            // greater than it, so equal power still shows the grey button.
+            // Received wins over claimable. A target is claimable once power reaches it.
             if (ActivityDataManager.instance.recvBCERRecord.Contains(mTargetValue))
             {
                 mCanGetBtn.SetActive(false);
                 mCantGetBtn.SetActive(false);
                 mReceivedObj.SetActive(true);
             }
-            else if (mTargetValue < ActivityDataManager.instance.BPActValue)
+            else if (mTargetValue <= ActivityDataManager.instance.BPActValue)
             {
                 mCanGetBtn.SetActive(true);
                 mCantGetBtn.SetActive(false);
@@ -489,8 +488,8 @@ namespace Base
         /// <param name="json"></param>
         private void OnSuccessLoad(JsonValue json)
         {
-            // A milestone counts as claimable when it is not yet received and power is strictly
-            // above its target. This matches RefreshBtn.
+            // A milestone counts as claimable when it is not yet received and power has reached
+            // its target. This matches RefreshBtn.
             canGetNum = 0;
             ActivityDataManager.instance.BPActValue = json.Get("battleCombat").GetInt();
             mRankList = json.Get("ranks");
@@ -498,7 +497,7 @@ namespace Base
 
             foreach (var tmp in mBPDatas)
             {
-                if(!ActivityDataManager.instance.recvBCERRecord.Contains(tmp.startValue_) && tmp.startValue_ < ActivityDataManager.instance.BPActValue)
+                if(!ActivityDataManager.instance.recvBCERRecord.Contains(tmp.startValue_) && tmp.startValue_ <= ActivityDataManager.instance.BPActValue)
                 {
                     canGetNum++;
                 }
@@ -558,8 +557,6 @@ namespace Base
 
         public void OnGetBattlePowerReward(int target)
         {
-            // Power equal to the target passes this check, although the row's button stays grey at
-            // that value.
             if(target > ActivityDataManager.instance.BPActValue)
             {
                 WeakTipController.Create(LanguageManager.GetInstance().GetText("bp_target_not_enough"));
