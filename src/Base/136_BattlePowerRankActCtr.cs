@@ -459,12 +459,18 @@ namespace Base
             mBattlePowerObj.SetActive(false);
             mRankRewardObj.SetActive(false);
             mExplainObj.SetActive(false);
-            // The rank tab is built only once. If the player's level is below the configured
-            // limit, a gate is shown with a button that closes this screen and opens the story
-            // map.
+            // The rank tab is built when first opened, and again when its data arrives after that.
+            // If the player's level is below the configured limit, a gate is shown with a button
+            // that closes this screen and opens the story map.
             if (isFirstRank)
             {
                 isFirstRank = false;
+                // The leaderboard is asked for again while no load has succeeded, as after a failed
+                // one.
+                if (JsonUtility.IsNull(mRankList))
+                {
+                    SocketManager.GetInstance().Send(new SocketNetCommand((short)CmdID.BattlePowerActLoad, OnSuccessLoad, OnFailLoad));
+                }
                 if (HeroManager.GetInstance().GetLevel() >= GlobalConfig.GetInstance().GetGameIntByKey("battle_power_act_rank_level_limit", 0))
                 {
                     LevelLimitObj.SetActive(false);
@@ -494,6 +500,11 @@ namespace Base
             ActivityDataManager.instance.BPActValue = json.Get("battleCombat").GetInt();
             mRankList = json.Get("ranks");
             mRankCount = mRankList.GetLength();
+            // A rank tab opened before this answer was built with no rows, so it is filled now.
+            if (!isFirstRank && !LevelLimitObj.activeSelf)
+            {
+                mRankEndlessList.Init(OnInitItemRank, mRankCount, mRankItem);
+            }
 
             foreach (var tmp in mBPDatas)
             {
