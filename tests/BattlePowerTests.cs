@@ -153,7 +153,8 @@ public class BattlePowerTests
         Click("battle_power_reward_tab");
         LSharpBehavior milestone = Row("BattlePowerObj", 0);
         BattlePowerItemCtr milestoneCtr = BaseBehavior.GetControllerObj<BattlePowerItemCtr>(milestone.gameObject);
-        RankRewardItemCtr rankCtr = BaseBehavior.GetControllerObj<RankRewardItemCtr>(Row("RankRewardObj", 0).gameObject);
+        LSharpBehavior rankReward = Row("RankRewardObj", 0);
+        RankRewardItemCtr rankCtr = BaseBehavior.GetControllerObj<RankRewardItemCtr>(rankReward.gameObject);
         foreach (int length in new[] { 3, 1, 2 })
         {
             KnapsackItem[] items = new KnapsackItem[length];
@@ -164,7 +165,7 @@ public class BattlePowerTests
             milestoneCtr.Init(5000, items, mCtr);
             rankCtr.Init(new RankRewardData { startValue_ = 1, endValue_ = 1, rewards = items });
         }
-        foreach (Transform grid in new[] { milestone.GetCtrl("battlePowerItemRewardGrid").transform, Row("RankRewardObj", 0).GetCtrl("rankRewardItemRewardGrid").transform })
+        foreach (Transform grid in new[] { milestone.GetCtrl("battlePowerItemRewardGrid").transform, rankReward.GetCtrl("rankRewardItemRewardGrid").transform })
         {
             Assert.Equal((true, true, false), (grid.GetChild(0).gameObject.activeSelf, grid.GetChild(1).gameObject.activeSelf, grid.GetChild(2).gameObject.activeSelf));
             Assert.Equal("11", Of(grid.GetChild(1).gameObject).GetLabel("num").text);
