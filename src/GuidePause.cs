@@ -13,7 +13,7 @@ public class GuidePause : UnityEngine.MonoBehaviour
   {
     // Reuses an existing component so each object keeps one.
     GuidePause component = go.GetComponent<GuidePause>();
-    if ((bool) (UnityEngine.Object) component)
+    if (component)
       return component;
     return go.AddComponent<GuidePause>();
   }
@@ -21,20 +21,19 @@ public class GuidePause : UnityEngine.MonoBehaviour
   /// <summary>界面是否已经准备好</summary>
   public static bool IsUIReady(UnityEngine.GameObject go)
   {
-    if ((UnityEngine.Object) go == (UnityEngine.Object) null)
+    if (go == null)
     {
-      UnityEngine.Debug.Log((object) "ui ready with null gameObject");
+      UnityEngine.Debug.Log("ui ready with null gameObject");
       return true;
     }
     GuidePause component = go.GetComponent<GuidePause>();
     // A screen without this component counts as ready.
-    return (UnityEngine.Object) component == (UnityEngine.Object) null || component.IsDone;
+    return component == null || component.IsDone;
   }
 
   public static void SetReady(UnityEngine.GameObject go, bool isReady)
   {
-    GuidePause readyComponent = GuidePause.AddReadyComponent(go);
-    readyComponent.IsDone = isReady;
+    AddReadyComponent(go).IsDone = isReady;
   }
 
   public bool IsDone
