@@ -63,8 +63,8 @@ namespace Base
         public SystemDelegate.GoDelegate btnActDel;
         public ActivityTabInfo mData;
         GameObject mNotif;
-        UISprite mSsprite;
-        UISprite mUnSsprite;
+        UISprite mSelectSprite;
+        UISprite mUnSelectSprite;
         List<TweenPosition> tween = new List<TweenPosition>();
         private const string mComIconName = "tab_com";
         GameObject mContent;
@@ -77,8 +77,8 @@ namespace Base
             mUnSelectLabel = mBehavior.GetLabel("activityBase_tabUnLabel");
             mNotif = mBehavior.GetCtrl("activityBase_tab_notif");
             mContent = mBehavior.GetCtrl("tab_content");
-            mSsprite = mBehavior.GetSprite("s_icon");
-            mUnSsprite = mBehavior.GetSprite("uns_icon");
+            mSelectSprite = mBehavior.GetSprite("s_icon");
+            mUnSelectSprite = mBehavior.GetSprite("uns_icon");
             // Every TweenPosition on the content node is cached so Select can restart all of them
             // together.
             TweenPosition[] t = mContent .GetComponents<TweenPosition>();
@@ -89,19 +89,19 @@ namespace Base
             UIEventListener.Get(mBehavior.gameObject).onClick = OnClick;
         }
 
-        public static ActivityTab Create(ActivityTabInfo data, GameObject preGO, GameObject parent, SystemDelegate.GoDelegate clickCalBack)
+        public static ActivityTab Create(ActivityTabInfo data, GameObject preGO, GameObject parent, SystemDelegate.GoDelegate clickCallBack)
         {
             GameObject go = NGUITools.AddChild(parent, preGO);
             go.transform.parent = parent.transform;
             go.SetActive(true);
             ActivityTab ctr = BaseBehavior.GetControllerObj<ActivityTab>(go);
-            ctr.Init(data, clickCalBack);
+            ctr.Init(data, clickCallBack);
             return ctr;
         }
 
-        private void Init(ActivityTabInfo data, SystemDelegate.GoDelegate clickCalBac)
+        private void Init(ActivityTabInfo data, SystemDelegate.GoDelegate clickCallBack)
         {
-            btnActDel = clickCalBac;
+            btnActDel = clickCallBack;
             Refresh(data);
         }
 
@@ -112,7 +112,7 @@ namespace Base
             mBehavior.gameObject.name = "tab_" + data.tabId;
             mSelectLabel.text = LanguageManager.GetInstance().GetText(data.tabName);
             mUnSelectLabel.text = LanguageManager.GetInstance().GetText(data.tabName);
-            string str = "tab_" + data.tabId;
+            string iconName = "tab_" + data.tabId;
             // Summer tabs use per-id label keys, and tabs 2 and 4 reuse the icon of tab 1.
             if (data.isSummerAct)
             {
@@ -120,35 +120,35 @@ namespace Base
                 mUnSelectLabel.text = LanguageManager.GetInstance().GetText("other_act_tab_name_summerAct" + data.tabId);
                 if(data.tabId==2 || data.tabId ==4)
                 {
-                    str = "tab_" + 1;
+                    iconName = "tab_1";
                 }
                 
             }
             // Falls back to the shared "tab_com" icon when the atlas has no sprite with that name.
-            if (mSsprite.atlas.GetListOfSprites().IndexOf(str)<0)
+            if (mSelectSprite.atlas.GetListOfSprites().IndexOf(iconName)<0)
             {
-                str = mComIconName;
+                iconName = mComIconName;
             }
-            mSsprite.spriteName = str;
-            mSsprite.MakePixelPerfect();
-            mUnSsprite.spriteName = str;
-            mUnSsprite.MakePixelPerfect();
+            mSelectSprite.spriteName = iconName;
+            mSelectSprite.MakePixelPerfect();
+            mUnSelectSprite.spriteName = iconName;
+            mUnSelectSprite.MakePixelPerfect();
             // Icons taller or wider than 125 pixels are scaled by the ratio of the larger side so
             // the aspect ratio is kept. For example, 100x250 becomes 50x125 and 300x100 becomes 125x41.
-            if (mSsprite.height > 125 || mSsprite.width > 125)
+            if (mSelectSprite.height > 125 || mSelectSprite.width > 125)
             {
-                float y = (float)125 / (float)(System.Math.Max(mSsprite.height, mSsprite.width));
-                mSsprite.height = (int)((float)(mSsprite.height) * y);
-                mSsprite.width = (int)((float)(mSsprite.width) * y);
-                mUnSsprite.height = (int)((float)mUnSsprite.height * y);
-                mUnSsprite.width = (int)((float)mUnSsprite.width * y);
+                float scale = 125f / System.Math.Max(mSelectSprite.height, mSelectSprite.width);
+                mSelectSprite.height = (int)(mSelectSprite.height * scale);
+                mSelectSprite.width = (int)(mSelectSprite.width * scale);
+                mUnSelectSprite.height = (int)(mUnSelectSprite.height * scale);
+                mUnSelectSprite.width = (int)(mUnSelectSprite.width * scale);
             }
             // This runs after the sizing, so the shop tab's icon from the knapsack atlas is never
             // resized here.
             if (data.tabId == (int)FactionActivityType.SHOP_TAB_ID)//碎片商店特殊处理
             {
-                NGUIUtility.SetAtlas("knapsack_small_icons_atlas", mSsprite.gameObject.transform, "1004");
-                NGUIUtility.SetAtlas("knapsack_small_icons_atlas", mUnSsprite.gameObject.transform, "1004");
+                NGUIUtility.SetAtlas("knapsack_small_icons_atlas", mSelectSprite.gameObject.transform, "1004");
+                NGUIUtility.SetAtlas("knapsack_small_icons_atlas", mUnSelectSprite.gameObject.transform, "1004");
             }
             mNotif.SetActive(data.isNotif);
         }
@@ -176,7 +176,7 @@ namespace Base
                 else
                 {
                     // Only reached when select is false, so the content snaps back to x = 0.
-                    mContent.transform.localPosition = new Vector3((select==true?(float)72:(float)0), mContent.transform.localPosition.y, mContent.transform.localPosition.z);
+                    mContent.transform.localPosition = new Vector3((select ? 72f : 0f), mContent.transform.localPosition.y, mContent.transform.localPosition.z);
                 }
             }
             mLastIsSelect = select;
