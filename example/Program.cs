@@ -34,11 +34,11 @@ Console.Write(EngineHost.Print());
 
 SummerDayChargeInfo tier = new SummerDayChargeInfo();
 tier.Init(JsonUtility.ToObjectFromJS("""{"id":2,"count":3,"costInfo":[{"type":1,"num":60}],"rewardInfo":[{"type":2001,"num":5},{"type":3001,"num":1}]}"""));
-Console.WriteLine($"summer tier {tier.id}: limit {tier.limite}, cost {Items(tier.costItems)}, rewards {Items(tier.RewardItems)}");
+Console.WriteLine($"summer tier {tier.id}: limit {tier.limit}, cost {Items(tier.costItems)}, rewards {Items(tier.RewardItems)}");
 SummerDayChargeConfig config = new SummerDayChargeConfig(JsonUtility.ToObjectFromJS(
     """{"eventId":12,"beginTime":1780000000,"endTime":1780600000,"dailyPrice":6,"totalPayInfo":[30,98],"extraInfo":{"bonus":1},"dailyPayPrice":3,"dayCount":7,"recvRecord":[1,2],"canReceive":1}"""));
-config.SetEcvRecordList(JsonUtility.ToObjectFromJS("""{"recvRecord":[2,3]}"""));
-Console.WriteLine($"summer event {config.GetEventId()}: {config.GetStartTime()}-{config.GetEndTime()}, daily price {config.GetDailyPrice()}, daily pay {config.GetDailyPayPrice()}, days {config.GetDayCount()}, can receive {config.GetCanReceive()}, total pay {config.GetTotalPayInfo()}, extra {config.GetExtraInfo()}, received {string.Join(",", config.GetEcvRecordList())}");
+config.SetRecvRecordList(JsonUtility.ToObjectFromJS("""{"recvRecord":[2,3]}"""));
+Console.WriteLine($"summer event {config.GetEventId()}: {config.GetStartTime()}-{config.GetEndTime()}, daily price {config.GetDailyPrice()}, daily pay {config.GetDailyPayPrice()}, days {config.GetDayCount()}, can receive {config.GetCanReceive()}, total pay {config.GetTotalPayInfo()}, extra {config.GetExtraInfo()}, received {string.Join(",", config.GetRecvRecordList())}");
 
 GameObject.Destroy(bar);
 GameObject screen = GameObject.Instantiate(Resources.Load<GameObject>("BattlePowerRankAct"));

@@ -34,7 +34,7 @@ public class ActivityTests
         SummerDayChargeInfo info = new SummerDayChargeInfo();
         info.Init(JsonUtility.ToObjectFromJS("""{"id":3,"count":2,"costInfo":[{"type":1,"num":60}],"rewardInfo":[{"type":2001,"num":5},{"type":3001,"num":1}]}"""));
         Assert.Equal(3, info.id);
-        Assert.Equal(2, info.limite);
+        Assert.Equal(2, info.limit);
         Assert.Equal(60, info.costItems[0].num);
         Assert.Equal(new List<int> { 2001, 3001 }, info.RewardItems.ConvertAll(i => i.GetItemType()));
     }
@@ -48,8 +48,8 @@ public class ActivityTests
         Assert.Equal(1780600000L, config.GetEndTime());
         Assert.Equal(7, config.GetDayCount());
         Assert.Equal(30, config.GetTotalPayInfo().Get(0).GetInt());
-        config.SetEcvRecordList(JsonUtility.ToObjectFromJS("""{"recvRecord":[2,3]}"""));
-        Assert.Equal(new List<int> { 1, 2, 3 }, config.GetEcvRecordList());
+        config.SetRecvRecordList(JsonUtility.ToObjectFromJS("""{"recvRecord":[2,3]}"""));
+        Assert.Equal(new List<int> { 1, 2, 3 }, config.GetRecvRecordList());
         Assert.Equal(2, config.GetRecvRecord().GetLength());
     }
 

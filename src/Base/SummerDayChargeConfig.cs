@@ -24,20 +24,20 @@ namespace Base
 
         public SummerDayChargeConfig(JsonValue json)
         {
-            eventId = (int)json.Get("eventId").GetInt();
+            eventId = json.Get("eventId").GetInt();
             startTime = json.Get("beginTime").GetLong();
             endTime = json.Get("endTime").GetLong();
-            dailyPrice = (int)json.Get("dailyPrice").GetInt();
+            dailyPrice = json.Get("dailyPrice").GetInt();
             totalPayInfo = json.Get("totalPayInfo");
             extraInfo = json.Get("extraInfo");
-            dailyPayPrice = (int)json.Get("dailyPayPrice").GetInt();
-            dayCount = (int)json.Get("dayCount").GetInt();
+            dailyPayPrice = json.Get("dailyPayPrice").GetInt();
+            dayCount = json.Get("dayCount").GetInt();
             recvRecord = json.Get("recvRecord");
             for(int i = 0; i<recvRecord.GetLength(); i++)
             {
                 recvRecordList.Add(recvRecord.Get(i).GetInt());
             }
-            canReceive = (int)json.Get("canReceive").GetInt();
+            canReceive = json.Get("canReceive").GetInt();
 
         }
 
@@ -95,7 +95,7 @@ namespace Base
         /// Merges a newer received record without duplicates. Ids that are missing from the new
         /// record are kept.
         /// </summary>
-        public void SetEcvRecordList(JsonValue json)
+        public void SetRecvRecordList(JsonValue json)
         {
             recvRecord = json.Get("recvRecord");
             for (int i = 0; i < recvRecord.GetLength(); i++)
@@ -108,7 +108,7 @@ namespace Base
             }
         }
 
-        public List<int> GetEcvRecordList()
+        public List<int> GetRecvRecordList()
         {
             return recvRecordList;
         }

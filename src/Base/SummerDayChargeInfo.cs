@@ -6,7 +6,7 @@ namespace Base
     public class SummerDayChargeInfo
     {
         public int id;
-        public int limite;
+        public int limit;
         public List<KnapsackItem> costItems = new List<KnapsackItem>();
         public List<KnapsackItem> RewardItems = new List<KnapsackItem>();
 
@@ -23,8 +23,8 @@ namespace Base
         /// </summary>
         public void Init(JsonValue json)
         {
-            id = (int)json.Get("id").GetInt();
-            limite = (int)json.Get("count").GetInt();
+            id = json.Get("id").GetInt();
+            limit = json.Get("count").GetInt();
             JsonValue costInfoJson = json.Get("costInfo");
             JsonValue rewardInfoJson = json.Get("rewardInfo");
             for(int i = 0; i<costInfoJson.GetLength();i++)
@@ -33,15 +33,13 @@ namespace Base
                 int itemNum = costInfoJson.Get(i).Get("num").GetInt();
                 // Cost and reward items are created with 0 as the third argument to
                 // KnapsackItem.Create.
-                KnapsackItem tmpItem = KnapsackItem.Create(itemType, itemNum, 0);
-                costItems.Add(tmpItem);
+                costItems.Add(KnapsackItem.Create(itemType, itemNum, 0));
             }
             for (int i = 0; i < rewardInfoJson.GetLength(); i++)
             {
                 int itemType = rewardInfoJson.Get(i).Get("type").GetInt();
                 int itemNum = rewardInfoJson.Get(i).Get("num").GetInt();
-                KnapsackItem tmpItem = KnapsackItem.Create(itemType, itemNum, 0);
-                RewardItems.Add(tmpItem);
+                RewardItems.Add(KnapsackItem.Create(itemType, itemNum, 0));
             }
         }
     }
