@@ -49,10 +49,10 @@ namespace Base
             AddListener();
         }
 
-        public void Init(int target, KnapsackItem[] items, BattlePowerRankActCtr cr)
+        public void Init(int target, KnapsackItem[] items, BattlePowerRankActCtr parentCtr)
         {
             mTargetValue = target;
-            mParCtr = cr;
+            mParCtr = parentCtr;
 
             mBattleValueLab.text = mTargetValue.ToString();
             RefreshBtn();
@@ -162,12 +162,12 @@ namespace Base
             startValue_ = jsonValue.Get("targetStart").GetInt();
             endValue_ = jsonValue.Get("targetEnd").GetInt();
             limitPower_ = jsonValue.Get("limitScore").GetInt();
-            JsonValue value = JsonUtility.ToObjectFromJS(jsonValue.Get("rewardInfo").GetString());
-            rewards = new KnapsackItem[value.GetLength()];
+            JsonValue rewardInfo = JsonUtility.ToObjectFromJS(jsonValue.Get("rewardInfo").GetString());
+            rewards = new KnapsackItem[rewardInfo.GetLength()];
             for (int i = 0; i < rewards.Length; i++)
             {
-                JsonValue tmp = value.Get(i);
-                rewards[i] = KnapsackItem.Create(tmp.Get("type").GetInt(), tmp.Get("num").GetInt(), tmp.Get("num").GetInt());
+                JsonValue reward = rewardInfo.Get(i);
+                rewards[i] = KnapsackItem.Create(reward.Get("type").GetInt(), reward.Get("num").GetInt(), reward.Get("num").GetInt());
             }
         }
     }
@@ -220,7 +220,7 @@ namespace Base
                 {
                     mTopThreeSprite.gameObject.SetActive(false);
                     RankLab.gameObject.SetActive(true);
-                    RankLab.text = data.startValue_ + string.Empty;
+                    RankLab.text = data.startValue_.ToString();
                 }
             }
             else
@@ -379,16 +379,15 @@ namespace Base
             // ignored.
             for (int i = 0; i < json.GetLength(); i++)
             {
-                RankRewardData tmp;
-                tmp = new RankRewardData();
-                tmp.Init(json.Get(i));
-                if (tmp.type == 1)
+                RankRewardData data = new RankRewardData();
+                data.Init(json.Get(i));
+                if (data.type == 1)
                 {
-                    mRankRewardDatas.Add(tmp);
+                    mRankRewardDatas.Add(data);
                 }
-                else if (tmp.type == 2)
+                else if (data.type == 2)
                 {
-                    mBPDatas.Add(tmp);
+                    mBPDatas.Add(data);
                 }
             }
             SortData();
@@ -398,14 +397,13 @@ namespace Base
             mRankRewardEndlessList.Init(OnInitItem, mRankRewardDatas.Count, mRankRewardItem);
             // Adds a SpringPanel and targets this fixed position, moving the list's scroll view
             // there.
-            SpringPanel p = mRankRewardEndlessList.scrollView.gameObject.AddComponentIfNull<SpringPanel>();
-            p.target = new Vector3(63.0f, 49.0f, 0.0f);
-            p.enabled = true;
+            SpringPanel springPanel = mRankRewardEndlessList.scrollView.gameObject.AddComponentIfNull<SpringPanel>();
+            springPanel.target = new Vector3(63.0f, 49.0f, 0.0f);
+            springPanel.enabled = true;
 
             // The leaderboard and the player's power arrive asynchronously. The rank and milestone
             // tabs depend on this response.
-            SocketNetCommand getActInfo = new SocketNetCommand((short)CmdID.BattlePowerActLoad, OnSuccessLoad, OnFailLoad);
-            SocketManager.GetInstance().Send(getActInfo);
+            SocketManager.GetInstance().Send(new SocketNetCommand((short)CmdID.BattlePowerActLoad, OnSuccessLoad, OnFailLoad));
         }
 
         private void SortData()
@@ -449,7 +447,7 @@ namespace Base
             UIEventListener.Get(mRankRewardTab).onClick = OnClickRankRewardTab;
             UIEventListener.Get(mBattlePowerTab).onClick = OnClickBattlePowerTab;
             UIEventListener.Get(mRankTab).onClick = OnClickRankTab;
-            UIEventListener.Get(mExplainTab).onClick = OnClickmExplainTab;
+            UIEventListener.Get(mExplainTab).onClick = OnClickExplainTab;
             UIEventListener.Get(mBehavior.GetCtrl("TryPlayBtn")).onClick = OnTryPlay;
         }
 
@@ -506,9 +504,9 @@ namespace Base
                 mRankEndlessList.Init(OnInitItemRank, mRankCount, mRankItem);
             }
 
-            foreach (var tmp in mBPDatas)
+            foreach (var data in mBPDatas)
             {
-                if(!ActivityDataManager.instance.recvBCERRecord.Contains(tmp.startValue_) && tmp.startValue_ <= ActivityDataManager.instance.BPActValue)
+                if(!ActivityDataManager.instance.recvBCERRecord.Contains(data.startValue_) && data.startValue_ <= ActivityDataManager.instance.BPActValue)
                 {
                     canGetNum++;
                 }
@@ -529,7 +527,7 @@ namespace Base
             isFirstRank = true;
         }
 
-        private void OnClickmExplainTab(GameObject go)
+        private void OnClickExplainTab(GameObject go)
         {
             mRankObj.SetActive(false);
             mBattlePowerObj.SetActive(false);
@@ -602,8 +600,7 @@ namespace Base
 
         private void InitTimer()
         {
-            Timer timer = Timer.Create(mBehavior.gameObject, RefreshTime);
-            timer.StartTimer();
+            Timer.Create(mBehavior.gameObject, RefreshTime).StartTimer();
         }
 
         private void RefreshTime(float noUse)
@@ -613,13 +610,12 @@ namespace Base
             // gives 1 day and "01:01:01".
             if ( mEndTime - GameManager.GetInstance().GetCurrentTime() > 0)
             {
-                long currentTime = mEndTime - GameManager.GetInstance().GetCurrentTime();
+                long remainSeconds = mEndTime - GameManager.GetInstance().GetCurrentTime();
 
-                TimeSpan pTime = TimeSpan.FromSeconds(currentTime);
-                mPartDayLab.text = string.Format(txt, pTime.Days);
+                TimeSpan remainTime = TimeSpan.FromSeconds(remainSeconds);
+                mPartDayLab.text = string.Format(txt, remainTime.Days);
 
-                string text = string.Format("{0:D2}:{1:D2}:{2:D2}", pTime.Hours, pTime.Minutes, pTime.Seconds);
-                mPartEndLab.text = text;
+                mPartEndLab.text = string.Format("{0:D2}:{1:D2}:{2:D2}", remainTime.Hours, remainTime.Minutes, remainTime.Seconds);
             }
             else
             {
